@@ -1,0 +1,7 @@
+namespace PelvoMex
+{
+  public interface ImspBuilderMenuConsPredis
+  {
+    string GetMenu(TmspMenuConsultas AMenuConsultas);
+  }
+}

@@ -1,0 +1,7 @@
+namespace PelvoMex
+{
+  public interface ImspBuilderMenuFavoritas
+  {
+    string GetMenu(TpelvoMexFavoritas AConsultasFavoritas);
+  }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace PelvoMex
+{
+  public interface ImspBuilderMenuReportesPers
+  {
+    string GetMenuReportesPers(List<string> AListaReportes);
+  }
+}
