@@ -6,7 +6,7 @@ using System.Text;
 using System.Threading;
 using System.Web;
 using System.IO;
-using BrilalinComun;
+using MspComun;
 
 namespace PelvoMex {
 

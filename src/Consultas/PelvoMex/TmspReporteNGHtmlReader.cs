@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 using System.Text;
-using BrilalinComun;
+using MspComun;
 using System.IO;
 
 namespace PelvoMex {

@@ -83,7 +83,7 @@ namespace PelvoMex
             {
                 if (ReporteNG.Parametros[I].TipoParam != ATemp[I].TipoParam) { throw new TmspException(cMensajePreferenciasGuardadasInvalidas, 2, "TmspPersPreferenciasReporteNG.ValidarParametrosRecuperados"); }
                 if (ReporteNG.Parametros[I].TipoOperador != ATemp[I].TipoOperador) { throw new TmspException(cMensajePreferenciasGuardadasInvalidas, 3, "TmspPersPreferenciasReporteNG.ValidarParametrosRecuperados"); }
-                if (ReporteNG.Parametros[I].TipoModificador == default(TmspReporteNGParam.TipoModificadorParametro) || ATemp[I].TipoModificador == default(TmspReporteNGParam.TipoModificadorParametro))
+                if (ReporteNG.Parametros[I].TipoModificador == default(TmspReporteNGParam.TmspReporteNGParamModifier) || ATemp[I].TipoModificador == default(TmspReporteNGParam.TmspReporteNGParamModifier))
                 {
                     if (ReporteNG.Parametros[I].TipoModificador != ATemp[I].TipoModificador) { throw new TmspException(cMensajePreferenciasGuardadasInvalidas, 5, "TmspPersPreferenciasReporteNG.ValidarParametrosRecuperados"); }
                 }

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Globalization;
 using System.Web.UI.DataVisualization.Charting;
 using System.Web.UI.WebControls;
-using BrilalinComun;
+using MspComun;
 
 namespace PelvoMex
 {

@@ -6,7 +6,7 @@ using System.Data;
 using System.Drawing;
 using System.Web.UI.DataVisualization.Charting;
 using System.Web.UI.WebControls;
-using BrilalinComun;
+using MspComun;
 
 namespace PelvoMex
 {
