@@ -78,12 +78,9 @@ namespace MspComun
       Dictionary<string, TmspValorRegistry> LValores;
       if (!FRegistry.TryGetValue(LLlave, out LValores) && ACrear)
       {
-        for (int LPos = LLlave.IndexOf('\\', 1); LPos > 0; LPos = LLlave.IndexOf('\\', LPos + 1))
+        if (LLlave.LastIndexOf('\\') > 0)
         {
-          if (!FRegistry.ContainsKey(LLlave.Substring(0, LPos)))
-          {
-            FRegistry.Add(LLlave.Substring(0, LPos), new Dictionary<string, TmspValorRegistry>(StringComparer.OrdinalIgnoreCase));
-          }
+          ValoresDeLlave(LLlave.Substring(0, LLlave.LastIndexOf('\\')), true);
         }
         LValores = new Dictionary<string, TmspValorRegistry>(StringComparer.OrdinalIgnoreCase);
         FRegistry.Add(LLlave, LValores);
