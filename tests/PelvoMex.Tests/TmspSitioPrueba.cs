@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Threading;
 using System.Web;
@@ -21,11 +22,13 @@ namespace PelvoMex.Tests
       TmspStrgyVarGlobales.GetInstancia().Usuario.Privilegios.AddRange(APrivilegios);
     }
 
-    // Regresa la carpeta física de la aplicación.
+    // Regresa la carpeta física de la aplicación, con el programa de exportación en exe/ y la carpeta Temporal/.
     public static string IniciarPeticion()
     {
       string LCarpeta = Path.Combine(Path.GetTempPath(), "PelvoMexSitio") + Path.DirectorySeparatorChar;
-      Directory.CreateDirectory(LCarpeta);
+      Directory.CreateDirectory(Path.Combine(LCarpeta, "exe"));
+      Directory.CreateDirectory(Path.Combine(LCarpeta, "Temporal"));
+      File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LibReportesExport.exe"), Path.Combine(LCarpeta, "exe", "LibReportesExport.exe"), true);
       Thread.GetDomain().SetData(".appPath", LCarpeta);
       Thread.GetDomain().SetData(".appVPath", "/");
       var LContexto = new HttpContext(new SimpleWorkerRequest("/", LCarpeta, "Default.aspx", string.Empty, new StringWriter()));

@@ -133,8 +133,8 @@ namespace PelvoMex {
 			StringBuilder mugreError = new StringBuilder(cErrorBufferSize);
 			List<String> result = new List<String>();
 			FMutex.WaitOne();
-			Conectar();
 			try {
+				Conectar();
 				this.FStringBufferSize = GetRequiredBufferSize();
 			}
 			catch {
@@ -283,8 +283,8 @@ namespace PelvoMex {
 			StringBuilder loMugreError = new StringBuilder(cErrorBufferSize);
 			Parametros.Clear();
 			FMutex.WaitOne();
-			Conectar();
 			try {
+				Conectar();
 				FStringBufferSize = GetRequiredBufferSize();
 			}
 			catch {
@@ -479,7 +479,7 @@ namespace PelvoMex {
 					case TmspReporteNGParam.TmspReporteNGParamType.prmtypTime:
 						DateTime valorTime;
 						try {
-							valorTime = DateTime.ParseExact("1/1/1900 " + AValorDefault, "dd/MM/yyyy HH:mm:ss", null);
+							valorTime = DateTime.ParseExact("01/01/1900 " + AValorDefault, "dd/MM/yyyy HH:mm:ss", null);
 						} catch {
 							valorTime = DateTime.MinValue;
 						}
@@ -523,6 +523,7 @@ namespace PelvoMex {
 						}
 					break;
 				}
+				if (EsLista(AParam)) AParam.ListValues = valores;
 			}
 		}
 
@@ -586,7 +587,7 @@ namespace PelvoMex {
 				+ " " + ArgumentoLineaComandos(AParams) + " " + ArgumentoLineaComandos(AModificadores);            
 			loStartInfo.Arguments = loParamsEj;
 			loStartInfo.UseShellExecute = true;
-			loStartInfo.FileName = loRutaExpReportes + "\\" + cNombreEjecutable;
+			loStartInfo.FileName = Path.Combine(loRutaExpReportes, cNombreEjecutable);
 			loStartInfo.WorkingDirectory = Path.Combine(System.Web.HttpContext.Current.Request.PhysicalApplicationPath, "Temporal");
 			StartTimer();
 			FProcess = Process.Start(loStartInfo);
