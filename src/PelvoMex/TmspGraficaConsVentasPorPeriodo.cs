@@ -17,6 +17,12 @@ namespace PelvoMex
             decimal lVentaCantidadActual = TmspOpcion.OpcStrToDecimal((ADatos[0] as DataTable).Rows[0]["VENTA_CANTIDAD_ACTUAL"].ToString()),
                 lVentaCantidadAnterior = TmspOpcion.OpcStrToDecimal((ADatos[0] as DataTable).Rows[0]["VENTA_CANTIDAD_ANTERIOR"].ToString());
 
+            decimal lMax = lVentaCantidadActual;
+            if (lMax < lVentaCantidadAnterior)
+                lMax = lVentaCantidadAnterior;
+            AChart.ChartAreas["ChartArea1"].AxisY.Maximum = double.Parse((Math.Truncate(1.3M * lMax)).ToString(System.Globalization.CultureInfo.CurrentCulture));
+            AChart.Series[0].Name = ADatos[1].ToString();
+
             if (AChart.Legends.IndexOf("Default") < 0) /* Configuracion del chart la primera vez */
             {
                 AChart.Legends.Add(new Legend("Default"));
@@ -31,10 +37,6 @@ namespace PelvoMex
                 AChart.ChartAreas["ChartArea1"].ShadowColor = Color.Gray;
                 AChart.ChartAreas["ChartArea1"].ShadowOffset = 3;
                 AChart.ChartAreas["ChartArea1"].Position = new ElementPosition(0, 13, 100, 87);
-                decimal lMax = lVentaCantidadActual;
-                if (lMax < lVentaCantidadAnterior)
-                    lMax = lVentaCantidadAnterior;
-                AChart.ChartAreas["ChartArea1"].AxisY.Maximum = double.Parse((Math.Truncate(1.3M * lMax)).ToString(System.Globalization.CultureInfo.CurrentCulture));
                 AChart.ChartAreas["ChartArea1"].AxisX.CustomLabels.Add(0.5, 1.5, string.Empty);
                 AChart.Legends["Default"].Position = new ElementPosition(0, 0, 100, 12);
                 AChart.Legends["Default"].LegendStyle = LegendStyle.Row;
@@ -51,7 +53,6 @@ namespace PelvoMex
                 AChart.Series[0].LabelFormat = "#,#0";
                 AChart.Series[0].Points.Clear();
                 AChart.Series[0].Points.AddXY("Total", lVentaCantidadActual);
-                AChart.Series[0].Name = ADatos[1].ToString();
 
                 AChart.Series[1].BackGradientStyle = GradientStyle.LeftRight;
                 AChart.Series[1].Color = System.Drawing.ColorTranslator.FromHtml("#418CF0");

@@ -71,9 +71,9 @@ namespace PelvoMex.Tests
       Assert.Equal(2600, LGrafica.ChartAreas["ChartArea1"].AxisY.Maximum);
       Assert.Equal("TopLeft", LGrafica.Series[0]["LabelStyle"]);
 
-      Configuracion(AGrafica)(LGrafica, new object[] { Tabla(LColumnas, new object[] { 10m, 20m }), "Febrero 2026" });
-      Assert.Equal(new[] { "Enero 2026:Total=10", "Año anterior:Total=20" }, LGrafica.Series.Select(LSerie => LSerie.Name + ":" + Puntos(LSerie)));
-      Assert.Equal(2600, LGrafica.ChartAreas["ChartArea1"].AxisY.Maximum);
+      Configuracion(AGrafica)(LGrafica, new object[] { Tabla(LColumnas, new object[] { 10000m, 20m }), "Febrero 2026" });
+      Assert.Equal(new[] { "Febrero 2026:Total=10000", "Año anterior:Total=20" }, LGrafica.Series.Select(LSerie => LSerie.Name + ":" + Puntos(LSerie)));
+      Assert.Equal(13000, LGrafica.ChartAreas["ChartArea1"].AxisY.Maximum);
       Assert.Single(LGrafica.Legends);
     }
 

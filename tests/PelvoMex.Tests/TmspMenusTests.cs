@@ -102,6 +102,8 @@ namespace PelvoMex.Tests
       Assert.Equal(new[] { "../ReportesPers/ActionParametros?consulta=An%c3%a1lisis+%26+ventas", "../ReportesPers/ActionParametros?consulta=Zonas" },
         Capturas(LHtmlMovil, "data-url-consulta=\"([^\"]+)\""));
       Assert.Contains(">An&#225;lisis &amp; ventas</a>", LHtmlMovil);
+      Assert.Contains("id=\"Favorita0\">An&#225;lisis &amp; ventas</a>", LHtmlWeb);
+      Assert.Contains("class=\"Deshabilitado\">An&#225;lisis &amp; ventas</a>", LHtmlWeb);
     }
   }
 }

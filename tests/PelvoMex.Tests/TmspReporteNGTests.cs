@@ -75,6 +75,7 @@ namespace PelvoMex.Tests
       Assert.Equal(Enumerable.Range(0, 14).Select(i => (TmspReporteNGParamModifier)(i % 3)), LReporte.Parametros.Select(LParam => LParam.TipoModificador));
       Assert.Equal(Enumerable.Range(0, 14).Select(i => (TmspReporteNGOperatorType)i), LReporte.Parametros.Select(LParam => LParam.TipoOperador));
       Assert.DoesNotContain(LReporte.Parametros, LParam => LParam.TieneValorDefault);
+      LReporte.Parametros.ForEach(LParam => LParam.Validar()); // sin valores aún: ni cadenas ni listas
     }
 
     [Fact]
@@ -185,6 +186,8 @@ namespace PelvoMex.Tests
       LParam = new TmspReporteNGParam { TipoParam = TmspReporteNGParamType.prmtypInteger, TipoOperador = TmspReporteNGOperatorType.oprtrtypEnLista,
         ListValues = new List<string> { "1", "2#3" } };
       Assert.Throws<TmspException>(() => LParam.Validar());
+      LParam.ListValues = new List<string> { "1", null };
+      LParam.Validar();
     }
 
     [Fact]

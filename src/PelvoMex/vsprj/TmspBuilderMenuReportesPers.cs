@@ -41,14 +41,14 @@ namespace PelvoMex
                 LHtml.Append(" id=\"");
                 LHtml.Append("Favorita" + LindReporte.ToString() + "\"");
                 LHtml.Append(">");
-                LHtml.Append(LReporte);
+                LHtml.Append(HttpUtility.HtmlEncode(LReporte));
                 LHtml.AppendLine("</a>");
 
                 LHtml.Append("<a id=\"");
                 LHtml.Append("Conspers" + LindReporte.ToString() + "Deshab\"");
                 LHtml.Append(" class=\"Deshabilitado\"");
                 LHtml.Append(">");
-                LHtml.Append(LReporte);
+                LHtml.Append(HttpUtility.HtmlEncode(LReporte));
                 LHtml.AppendLine("</a>");
                 LHtml.Append("</div>");
 

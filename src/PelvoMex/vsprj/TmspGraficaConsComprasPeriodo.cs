@@ -21,6 +21,15 @@ namespace PelvoMex
             decimal LTotalActual = TmspOpcion.OpcStrToDecimal((ADatos[0] as DataTable).Rows[0]["COMPRA_CANTIDAD_ACTUAL"].ToString());
             decimal LTotalAnterior = TmspOpcion.OpcStrToDecimal((ADatos[0] as DataTable).Rows[0]["COMPRA_CANTIDAD_ANTERIOR"].ToString());
             
+            decimal LMaximo = LTotalActual;
+            if (LMaximo < LTotalAnterior) LMaximo = LTotalAnterior;
+            
+
+            if (LTotalActual <0 && LTotalAnterior<0) LMaximo = 0;
+
+            AChart.ChartAreas["ChartArea1"].AxisY.Maximum = double.Parse(Math.Truncate(1.3M * LMaximo).ToString(CultureInfo.CurrentCulture));
+            AChart.Series[0].Name = ADatos[1].ToString();
+
             //Configuracion general para todos los puntos:
             if (AChart.Legends.IndexOf("Default") < 0)
             {
@@ -38,14 +47,6 @@ namespace PelvoMex
                 AChart.ChartAreas["ChartArea1"].ShadowColor = Color.Gray;
                 AChart.ChartAreas["ChartArea1"].ShadowOffset = 3;
                 AChart.ChartAreas["ChartArea1"].Position = new ElementPosition(0, 13, 100, 87);
-
-                decimal LMaximo = LTotalActual;
-                if (LMaximo < LTotalAnterior) LMaximo = LTotalAnterior;
-                
-
-                if (LTotalActual <0 && LTotalAnterior<0) LMaximo = 0;
-
-                AChart.ChartAreas["ChartArea1"].AxisY.Maximum = double.Parse(Math.Truncate(1.3M * LMaximo).ToString(CultureInfo.CurrentCulture));
                 AChart.ChartAreas["ChartArea1"].AxisX.CustomLabels.Add(0.5, 1.5, string.Empty);
 
                 AChart.Legends["Default"].Position = new ElementPosition(0, 0, 100, 12);
@@ -67,7 +68,6 @@ namespace PelvoMex
                 AChart.Series[0].LabelFormat = "#,#0";
                 AChart.Series[0].Points.Clear();
                 AChart.Series[0].Points.AddXY("Total" , LTotalActual);
-                AChart.Series[0].Name = ADatos[1].ToString();
 
                 if (LTotalAnterior >= 0) LLabelStyle = "TopRight";
                 else LLabelStyle = "BottomRight";

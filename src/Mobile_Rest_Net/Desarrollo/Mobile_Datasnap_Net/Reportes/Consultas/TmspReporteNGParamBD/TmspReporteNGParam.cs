@@ -200,19 +200,19 @@ namespace PelvoMex
     public void Validar()
     {
       if (TipoParam == TmspReporteNGParamType.prmtypString) {
-        if (StringValue.Contains("&") || StringValue.Contains("#")) {
+        if (!String.IsNullOrEmpty(StringValue) && (StringValue.Contains("&") || StringValue.Contains("#"))) {
           throw new TmspException("Los caracteres '&' y '#' no son válidos.", 0, "");
         }
         if ((TipoOperador == TmspReporteNGOperatorType.oprtrtypEntre) || (TipoOperador == TmspReporteNGOperatorType.oprtrtypNoEntre)) {
-          if (StringValue2.Contains("&") || StringValue2.Contains("#")) {
+          if (!String.IsNullOrEmpty(StringValue2) && (StringValue2.Contains("&") || StringValue2.Contains("#"))) {
             throw new TmspException("Los caracteres '&' y '#' no son válidos.", 0, "");
           }
         }
       }
-      if (EsLista()) {
+      if (EsLista() && ListValues != null) {
         IEnumerator LenumLista = (IEnumerator)((List<string>)ListValues).GetEnumerator();
         while (LenumLista.MoveNext()) {
-          if (((string)LenumLista.Current).Contains("&") || ((string)LenumLista.Current).Contains("#")) {
+          if (!String.IsNullOrEmpty((string)LenumLista.Current) && (((string)LenumLista.Current).Contains("&") || ((string)LenumLista.Current).Contains("#"))) {
             throw new TmspException("Los caracteres '&' y '#' no son válidos.", 0, "");
           }
         }
