@@ -130,7 +130,7 @@ namespace PelvoMex {
 		/// Regresa la lista de nombres de reportes de datos. 
     /// </summary>
     public List<string> GetReportes() {
-			StringBuilder mugreError = new StringBuilder(cErrorBufferSize);
+			StringBuilder bufferError = new StringBuilder(cErrorBufferSize);
 			List<String> result = new List<String>();
 			FMutex.WaitOne();
 			try {
@@ -143,19 +143,19 @@ namespace PelvoMex {
 				throw;
 			}
 			
-			StringBuilder mugreReportes = new StringBuilder(FStringBufferSize);
+			StringBuilder bufferReportes = new StringBuilder(FStringBufferSize);
 
-			TmspLibReportes.GetReportList(mugreReportes);
+			TmspLibReportes.GetReportList(bufferReportes);
 			if(TmspLibReportes.GetLastError() != 0) {
-				TmspLibReportes.GetLastErrorDescription(mugreError);
+				TmspLibReportes.GetLastErrorDescription(bufferError);
 				Desconectar();
 				FMutex.ReleaseMutex();
-				throw new TmspException(mugreError.ToString(), 0, this.GetType().ToString());
+				throw new TmspException(bufferError.ToString(), 0, this.GetType().ToString());
 			}
 			Desconectar();
 			FMutex.ReleaseMutex();
 			//Llenar la lista
-			string[] ListaStr = mugreReportes.ToString().Split('&');
+			string[] ListaStr = bufferReportes.ToString().Split('&');
 			foreach (string reporte in ListaStr) {
 				if (!string.IsNullOrEmpty(reporte.Trim())) {
 					result.Add(reporte);
@@ -174,17 +174,17 @@ namespace PelvoMex {
       if (EmpresaId == 0)
 		    throw new ApplicationException("Indique el id de la empresa: EmpresaId en la propiedad de este objeto.");
 
-      StringBuilder mugreUsuario = new StringBuilder(Usuario);
-      StringBuilder mugrePass = new StringBuilder(Password);
-      StringBuilder mugreDBPath = new StringBuilder(DBPath);
-      StringBuilder mugreServer = new StringBuilder(Server);
-      StringBuilder mugreRol = new StringBuilder(RolBD);
-      StringBuilder mugreError = new StringBuilder(cErrorBufferSize);
+      StringBuilder bufferUsuario = new StringBuilder(Usuario);
+      StringBuilder bufferPass = new StringBuilder(Password);
+      StringBuilder bufferDBPath = new StringBuilder(DBPath);
+      StringBuilder bufferServer = new StringBuilder(Server);
+      StringBuilder bufferRol = new StringBuilder(RolBD);
+      StringBuilder bufferError = new StringBuilder(cErrorBufferSize);
 
-      TmspLibReportes.Login(mugreDBPath, mugreServer, EmpresaId, mugreUsuario, mugrePass, mugreRol);
+      TmspLibReportes.Login(bufferDBPath, bufferServer, EmpresaId, bufferUsuario, bufferPass, bufferRol);
 			if (TmspLibReportes.GetLastError() != 0) {
-        TmspLibReportes.GetLastErrorDescription(mugreError);
-        throw new TmspException(mugreError.ToString(), 0, this.GetType().ToString());
+        TmspLibReportes.GetLastErrorDescription(bufferError);
+        throw new TmspException(bufferError.ToString(), 0, this.GetType().ToString());
       }
 		}
 
@@ -192,12 +192,12 @@ namespace PelvoMex {
 		///  Regresa el tamaño de los buffers que se deberán pasar a los métodos GetReportList y GetReportParamList.
 		/// </summary>
 		private Int32 GetRequiredBufferSize() {
-			StringBuilder mugreError = new StringBuilder(cErrorBufferSize);
+			StringBuilder bufferError = new StringBuilder(cErrorBufferSize);
 			Int32 result;
 			result = TmspLibReportes.GetRequiredBufferSize();
 			if (TmspLibReportes.GetLastError() != 0) {
-				TmspLibReportes.GetLastErrorDescription(mugreError);
-				throw new TmspException(mugreError.ToString(), 0, this.GetType().ToString());
+				TmspLibReportes.GetLastErrorDescription(bufferError);
+				throw new TmspException(bufferError.ToString(), 0, this.GetType().ToString());
 			}
 			return result;
 		}
@@ -212,28 +212,28 @@ namespace PelvoMex {
 		/// Genera el reporte solicitado mediante la herramienta LibReportesExport.exe y lee el HTML del reporte.
 		/// </summary>
 		public void GeneraReporte(string ACarpetaTrabajo) {
-			StringBuilder loMugreRuta = new StringBuilder(Path.Combine(ACarpetaTrabajo, cPrefijoArchivos+this.Usuario+".html"));
-			StringBuilder loMugreParams = new StringBuilder();
-			StringBuilder loMugreModif = new StringBuilder();
+			StringBuilder loBufferRuta = new StringBuilder(Path.Combine(ACarpetaTrabajo, cPrefijoArchivos+this.Usuario+".html"));
+			StringBuilder loBufferParams = new StringBuilder();
+			StringBuilder loBufferModif = new StringBuilder();
 			int loExit;
 			TmspReporteNGHtmlReader loReader;
 			foreach (TmspReporteNGParam loParam in this.Parametros) {
-				loMugreParams.Append(loParam.ValueToString());
+				loBufferParams.Append(loParam.ValueToString());
 			}
 			//El servidor reporte no acepta cadenas vacías, entonces hay un caso especial.
 			if (Parametros.Count == 0) {
-				loMugreParams.Append("NA");
-				loMugreModif.Append(" &");
+				loBufferParams.Append("NA");
+				loBufferModif.Append(" &");
 			}
 			foreach (TmspReporteNGParam loParam in this.Parametros) {
-				loMugreModif.Append(loParam.ModifierToString());
+				loBufferModif.Append(loParam.ModifierToString());
 			}
 			//Eliminar temporales
 			BorrarArchivosTemporales(ACarpetaTrabajo);
 			FMutex.WaitOne();
 			FOcurreTimeout = false;
 			try {
-				loExit = this.ExeGenerarReporte(loMugreRuta.ToString(), loMugreParams.ToString(), loMugreModif.ToString());
+				loExit = this.ExeGenerarReporte(loBufferRuta.ToString(), loBufferParams.ToString(), loBufferModif.ToString());
 			}
 			catch {
 				StopTimer();
@@ -258,7 +258,7 @@ namespace PelvoMex {
 				throw new Exception("Error al generar el reporte, CodError:" + loExit.ToString());
 			}
 			FMutex.ReleaseMutex();
-			loReader = new TmspReporteNGHtmlReader(loMugreRuta.ToString());
+			loReader = new TmspReporteNGHtmlReader(loBufferRuta.ToString());
 		  try {
 			  loReader.LeerHtmlReporte();
       }
@@ -280,7 +280,7 @@ namespace PelvoMex {
 		/// El nombre de la consulta debe haber sido asignada previamente a la propiedad NombreReporte del objeto.
 		/// </summary>
 		public void GetParamsReporte() {
-			StringBuilder loMugreError = new StringBuilder(cErrorBufferSize);
+			StringBuilder loBufferError = new StringBuilder(cErrorBufferSize);
 			Parametros.Clear();
 			FMutex.WaitOne();
 			try {
@@ -292,13 +292,13 @@ namespace PelvoMex {
 				FMutex.ReleaseMutex();
 				throw;
 			}
-			StringBuilder loMugreTiposParam = new StringBuilder(FStringBufferSize);
-			StringBuilder loMugreModifs = new StringBuilder(FStringBufferSize);
-			StringBuilder loMugreNombresParam = new StringBuilder(FStringBufferSize);
-			StringBuilder loMugreOprtrsParam = new StringBuilder(FStringBufferSize);
-			StringBuilder loMugreValoresDef = new StringBuilder(FStringBufferSize);
+			StringBuilder loBufferTiposParam = new StringBuilder(FStringBufferSize);
+			StringBuilder loBufferModifs = new StringBuilder(FStringBufferSize);
+			StringBuilder loBufferNombresParam = new StringBuilder(FStringBufferSize);
+			StringBuilder loBufferOprtrsParam = new StringBuilder(FStringBufferSize);
+			StringBuilder loBufferValoresDef = new StringBuilder(FStringBufferSize);
 			TmspLibReportes.SetReport(new StringBuilder(NombreReporte));
-			TmspLibReportes.GetReportParamList(loMugreNombresParam, loMugreTiposParam, loMugreModifs, loMugreOprtrsParam, loMugreValoresDef);
+			TmspLibReportes.GetReportParamList(loBufferNombresParam, loBufferTiposParam, loBufferModifs, loBufferOprtrsParam, loBufferValoresDef);
 			int loUltError = TmspLibReportes.GetLastError();
 			switch (loUltError) {
 				case 9:
@@ -312,18 +312,18 @@ namespace PelvoMex {
 					throw new TmspException(cMensajeDosTiposParametros, loUltError, this.GetType().ToString());
 				case 0: break;
 				default:
-					TmspLibReportes.GetLastErrorDescription(loMugreError);
+					TmspLibReportes.GetLastErrorDescription(loBufferError);
 					Desconectar();
 					FMutex.ReleaseMutex();
-					throw new TmspException(loMugreError.ToString(), loUltError, this.GetType().ToString());
+					throw new TmspException(loBufferError.ToString(), loUltError, this.GetType().ToString());
 			}
 			Desconectar();
 			FMutex.ReleaseMutex();
-			string[] loNombresParam = loMugreNombresParam.ToString().Split('&');
-			string[] loTiposParam = loMugreTiposParam.ToString().Split('&');
-			string[] loModifsParam = loMugreModifs.ToString().Split('&');
-			string[] loValoresDef = loMugreValoresDef.ToString().Split('&');
-			string[] loOperadores = loMugreOprtrsParam.ToString().Split('&');
+			string[] loNombresParam = loBufferNombresParam.ToString().Split('&');
+			string[] loTiposParam = loBufferTiposParam.ToString().Split('&');
+			string[] loModifsParam = loBufferModifs.ToString().Split('&');
+			string[] loValoresDef = loBufferValoresDef.ToString().Split('&');
+			string[] loOperadores = loBufferOprtrsParam.ToString().Split('&');
 			if ((loNombresParam.Length != loTiposParam.Length) || (loNombresParam.Length != loModifsParam.Length)
 				|| (loNombresParam.Length != loValoresDef.Length) || (loNombresParam.Length != loOperadores.Length)) {
 				throw new TmspException("Error en la librería  de reportes, el número deparámetros y sus propiedades no coincide.", 1, "TmspReporteNG");
