@@ -212,7 +212,7 @@ namespace PelvoMex {
 		/// Genera el reporte solicitado mediante la herramienta LibReportesExport.exe y lee el HTML del reporte.
 		/// </summary>
 		public void GeneraReporte(string ACarpetaTrabajo) {
-			StringBuilder loBufferRuta = new StringBuilder(Path.Combine(ACarpetaTrabajo, cPrefijoArchivos+this.Usuario+".html"));
+			string loRutaReporte = Path.Combine(ACarpetaTrabajo, cPrefijoArchivos+this.Usuario+".html");
 			StringBuilder loBufferParams = new StringBuilder();
 			StringBuilder loBufferModif = new StringBuilder();
 			int loExit;
@@ -233,7 +233,7 @@ namespace PelvoMex {
 			FMutex.WaitOne();
 			FOcurreTimeout = false;
 			try {
-				loExit = this.ExeGenerarReporte(loBufferRuta.ToString(), loBufferParams.ToString(), loBufferModif.ToString());
+				loExit = this.ExeGenerarReporte(loRutaReporte, loBufferParams.ToString(), loBufferModif.ToString());
 			}
 			catch {
 				StopTimer();
@@ -258,7 +258,7 @@ namespace PelvoMex {
 				throw new Exception("Error al generar el reporte, CodError:" + loExit.ToString());
 			}
 			FMutex.ReleaseMutex();
-			loReader = new TmspReporteNGHtmlReader(loBufferRuta.ToString());
+			loReader = new TmspReporteNGHtmlReader(loRutaReporte);
 		  try {
 			  loReader.LeerHtmlReporte();
       }
@@ -572,8 +572,7 @@ namespace PelvoMex {
 		}
 
 		private void BorrarArchivosTemporales(string ACarpetaTrabajo) {
-			var loMugre = (new StringBuilder(cPrefijoArchivos+this.Usuario+"*.*"));
-			foreach (string loArchivo in Directory.GetFiles(ACarpetaTrabajo, Convert.ToString(loMugre))) {
+			foreach (string loArchivo in Directory.GetFiles(ACarpetaTrabajo, cPrefijoArchivos+this.Usuario+"*.*")) {
 				File.Delete(loArchivo);
 			}
 		}
