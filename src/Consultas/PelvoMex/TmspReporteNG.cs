@@ -35,7 +35,7 @@ namespace PelvoMex {
 		/// </summary>
 		public bool EsConsultaFavorita {
 			get {
-				if ((Id == new Guid("11111111111111111111111111111111")) || (Id == new Guid("00000000000000000000000000000000")))
+				if ((Id == new Guid("11111111111111111111111111111111")) || (Id == Guid.Empty))
 					return false;
 				return true;
 			}
@@ -550,7 +550,7 @@ namespace PelvoMex {
 		/// Detiene el timer de timeout
 		/// </summary>
 		private void StopTimer(){
-		    FTimer.Change(-1, -1);
+		    FTimer.Change(Timeout.Infinite, Timeout.Infinite);
 		    FTimer.Dispose();
 		}
 
@@ -568,7 +568,7 @@ namespace PelvoMex {
 		/// Arranca el timer para timeout en la búsqueda.
 		/// </summary>
 		private void StartTimer() {
-			FTimer = new System.Threading.Timer(new System.Threading.TimerCallback(TimerCallback), HttpContext.Current, TimeoutValue, -1);
+			FTimer = new System.Threading.Timer(new System.Threading.TimerCallback(TimerCallback), HttpContext.Current, TimeoutValue, Timeout.Infinite);
 		}
 
 		private void BorrarArchivosTemporales(string ACarpetaTrabajo) {

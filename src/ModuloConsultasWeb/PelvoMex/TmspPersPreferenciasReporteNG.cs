@@ -39,7 +39,7 @@ namespace PelvoMex
             if (ReporteNG == null) { throw new ApplicationException("El objeto de reporte no ha sido asignado. No es posible recuperarlo."); }
 
             if (ReporteNG.Id == new Guid("11111111111111111111111111111111"))           { FPersValorSerializado.NombreValorRegistry = "default"; }
-            else if (ReporteNG.Id == new Guid("00000000000000000000000000000000")) { return; }
+            else if (ReporteNG.Id == Guid.Empty) { return; }
             else
             {
                 FPersValorSerializado.NombreValorRegistry = ReporteNG.Id.ToString();
