@@ -63,7 +63,7 @@ namespace PelvoMex
             try
             {
                 PersistorOpcion.Recuperar(lOpcionNombreReporte);
-                ReporteNG.NombreReporteFavorito = lOpcionNombreReporte.ValorString; ;
+                ReporteNG.NombreReporteFavorito = lOpcionNombreReporte.ValorString;
             }
             catch
             {

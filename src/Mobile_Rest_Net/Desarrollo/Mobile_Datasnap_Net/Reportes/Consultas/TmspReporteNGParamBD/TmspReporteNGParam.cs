@@ -172,7 +172,7 @@ namespace PelvoMex
 
         LresultadoImp = LresultadoImp.Replace("_", " ");
         if (LresultadoImp.Length > 1) {
-          LresultadoImp = Char.ToUpper(LresultadoImp[0]).ToString(CultureInfo.CurrentCulture) + LresultadoImp.Substring(1).ToLower(CultureInfo.CurrentCulture); ;
+          LresultadoImp = Char.ToUpper(LresultadoImp[0]).ToString(CultureInfo.CurrentCulture) + LresultadoImp.Substring(1).ToLower(CultureInfo.CurrentCulture);
         }
         return LresultadoImp;
       }
@@ -210,7 +210,7 @@ namespace PelvoMex
         }
       }
       if (EsLista() && ListValues != null) {
-        IEnumerator LenumLista = (IEnumerator)((List<string>)ListValues).GetEnumerator();
+        IEnumerator LenumLista = ListValues.GetEnumerator();
         while (LenumLista.MoveNext()) {
           if (!String.IsNullOrEmpty((string)LenumLista.Current) && (((string)LenumLista.Current).Contains("&") || ((string)LenumLista.Current).Contains("#"))) {
             throw new TmspException("Los caracteres '&' y '#' no son válidos.", 0, "");
@@ -295,7 +295,7 @@ namespace PelvoMex
         {
           return " &";
         }
-        IEnumerator LenumLista = (IEnumerator)((List<string>)ListValues).GetEnumerator();
+        IEnumerator LenumLista = ListValues.GetEnumerator();
         while (LenumLista.MoveNext())
         {
           if(String.IsNullOrEmpty((string)LenumLista.Current))
