@@ -42,7 +42,7 @@ namespace PelvoMex
             string lLlaveRegistryPadre = @"\" + TmspStrgyVarGlobales.GetInstancia().Sistema + @"\" + TmspStrgyVarGlobales.GetInstancia().Usuario.Nombre + @"\Consultas";
 
             FSesionBD = TmspStrgyVarGlobales.GetInstancia().GetSesion("Config");
-            TmspRegistry lAExportarRegistry = new TmspRegistry(FSesionBD);
+            TmspRegistry lRegistry = new TmspRegistry(FSesionBD);
 
             ArrayList lListaValores = new ArrayList();
             ArrayList lSubLlaves = new ArrayList();
@@ -51,18 +51,18 @@ namespace PelvoMex
             FSesionBD.SetTransactionType(TmspCommon.TmspTransactionType.ReadOnly, false);
             FSesionBD.StartTransaction(this);
 
-            if (lAExportarRegistry.OpenKey(lLlaveRegistryPadre, false))
+            if (lRegistry.OpenKey(lLlaveRegistryPadre, false))
             {
-                lAExportarRegistry.GetKeyNames(ref lSubLlaves);
+                lRegistry.GetKeyNames(ref lSubLlaves);
                 if (lSubLlaves.Count > 0)
                 {
                     for (int I = 0; I < lSubLlaves.Count; I++)
                     {
                         string lTipo = ObtenerTipo(lSubLlaves[I].ToString());
                         string lLlaveActual = lLlaveRegistryPadre + @"\" + lSubLlaves[I].ToString();
-                        if (lAExportarRegistry.OpenKey(lLlaveActual, false))
+                        if (lRegistry.OpenKey(lLlaveActual, false))
                         {
-                            lAExportarRegistry.GetValueNames(ref lListaValores);
+                            lRegistry.GetValueNames(ref lListaValores);
                             if (lListaValores.Count > 0)
                             {
                                 for (int J = 0; J < lListaValores.Count; J++)
@@ -73,7 +73,7 @@ namespace PelvoMex
                                         {
                                             Tipo = lTipo,
                                             GUID = new Guid(lListaValores[J].ToString()),
-                                            Descripcion = lAExportarRegistry.ReadString(lListaValores[J].ToString()),
+                                            Descripcion = lRegistry.ReadString(lListaValores[J].ToString()),
                                             LlavePadre = lSubLlaves[I].ToString()
                                         };
 

@@ -71,21 +71,21 @@ namespace PelvoMex
             }
         }
 
-        private void ValidarParametrosRecuperados(List<TmspReporteNGParam> ATemp)
+        private void ValidarParametrosRecuperados(List<TmspReporteNGParam> AParametrosRecuperados)
         {
             //Validación de errores
             //Error 4.
-            if (ATemp == null) { throw new TmspException(String.Empty, 4, "TmspPersPreferenciasReporteNG.ValidarParametrosRecuperados"); }
+            if (AParametrosRecuperados == null) { throw new TmspException(String.Empty, 4, "TmspPersPreferenciasReporteNG.ValidarParametrosRecuperados"); }
             //Error 1.Verificación del número de parámetros recuperados con los del reporte. Si son diferentes ha habido cambios en el reporte
-            if (ReporteNG.Parametros.Count != ATemp.Count) { throw new TmspException(cMensajePreferenciasGuardadasInvalidas, 1, "TmspPersPreferenciasReporteNG.ValidarParametrosRecuperados"); }
+            if (ReporteNG.Parametros.Count != AParametrosRecuperados.Count) { throw new TmspException(cMensajePreferenciasGuardadasInvalidas, 1, "TmspPersPreferenciasReporteNG.ValidarParametrosRecuperados"); }
             //Se comparan la información por orden
             for (int I = 0; I < ReporteNG.Parametros.Count; I++)
             {
-                if (ReporteNG.Parametros[I].TipoParam != ATemp[I].TipoParam) { throw new TmspException(cMensajePreferenciasGuardadasInvalidas, 2, "TmspPersPreferenciasReporteNG.ValidarParametrosRecuperados"); }
-                if (ReporteNG.Parametros[I].TipoOperador != ATemp[I].TipoOperador) { throw new TmspException(cMensajePreferenciasGuardadasInvalidas, 3, "TmspPersPreferenciasReporteNG.ValidarParametrosRecuperados"); }
-                if (ReporteNG.Parametros[I].TipoModificador == default(TmspReporteNGParam.TmspReporteNGParamModifier) || ATemp[I].TipoModificador == default(TmspReporteNGParam.TmspReporteNGParamModifier))
+                if (ReporteNG.Parametros[I].TipoParam != AParametrosRecuperados[I].TipoParam) { throw new TmspException(cMensajePreferenciasGuardadasInvalidas, 2, "TmspPersPreferenciasReporteNG.ValidarParametrosRecuperados"); }
+                if (ReporteNG.Parametros[I].TipoOperador != AParametrosRecuperados[I].TipoOperador) { throw new TmspException(cMensajePreferenciasGuardadasInvalidas, 3, "TmspPersPreferenciasReporteNG.ValidarParametrosRecuperados"); }
+                if (ReporteNG.Parametros[I].TipoModificador == default(TmspReporteNGParam.TmspReporteNGParamModifier) || AParametrosRecuperados[I].TipoModificador == default(TmspReporteNGParam.TmspReporteNGParamModifier))
                 {
-                    if (ReporteNG.Parametros[I].TipoModificador != ATemp[I].TipoModificador) { throw new TmspException(cMensajePreferenciasGuardadasInvalidas, 5, "TmspPersPreferenciasReporteNG.ValidarParametrosRecuperados"); }
+                    if (ReporteNG.Parametros[I].TipoModificador != AParametrosRecuperados[I].TipoModificador) { throw new TmspException(cMensajePreferenciasGuardadasInvalidas, 5, "TmspPersPreferenciasReporteNG.ValidarParametrosRecuperados"); }
                 }
             }
         }

@@ -117,13 +117,13 @@ namespace PelvoMex
             lNombres.Add(ADatos[3].ToString());
             lNombres.Add("Vencido");
             DataTable lTabla = ADatos[0] as DataTable;
-            decimal lPorVencer = TmspOpcion.OpcStrToDecimal(lTabla.Rows[0]["SALDO_VENCIDO_PER1"].ToString()) +
+            decimal lVencido = TmspOpcion.OpcStrToDecimal(lTabla.Rows[0]["SALDO_VENCIDO_PER1"].ToString()) +
                 TmspOpcion.OpcStrToDecimal(lTabla.Rows[0]["SALDO_VENCIDO_PER2"].ToString()) +
                 TmspOpcion.OpcStrToDecimal(lTabla.Rows[0]["SALDO_VENCIDO_PER3"].ToString());
             lTotales.Add(TmspOpcion.OpcStrToDecimal(lTabla.Rows[0]["SALDO_X_VENCER_PER1"].ToString()));
             lTotales.Add(TmspOpcion.OpcStrToDecimal(lTabla.Rows[0]["SALDO_X_VENCER_PER2"].ToString()));
             lTotales.Add(TmspOpcion.OpcStrToDecimal(lTabla.Rows[0]["SALDO_X_VENCER_PER3"].ToString()));
-            lTotales.Add(lPorVencer);
+            lTotales.Add(lVencido);
             if (AChart.Series.Count > 1)
                 AChart.Series.RemoveAt(1);
             AChart.Series["Series1"].ChartType = SeriesChartType.Pie;

@@ -22,16 +22,16 @@ namespace PelvoMex.Mobile
       TmspFactoryPagesConsultaMobile LpgeConsultaMobileFactory = new TmspFactoryPagesConsultaMobile();
 
 
-      foreach (TmspMenuConsultasItem ParamMenu in LListaMenu)
+      foreach (TmspMenuConsultasItem LItemMenu in LListaMenu)
       {
-        if (ParamMenu.Visible)
+        if (LItemMenu.Visible)
         {
           LstrbHtml.Append("<div class=\"ItemMenuCons\">");
           LstrbHtml.Append("<a name=\"PREDIS" + LintIndice.ToString(System.Globalization.CultureInfo.CurrentCulture) + "\"></a>");
-					LstrbHtml.Append("<a href=\"#\" data-url-consulta=\"../" + LpgeConsultaMobileFactory.GetNombrePagina(ParamMenu.Tipo) + "/ActionParametros?consulta=default&tipoconsulta=todos\"");
+					LstrbHtml.Append("<a href=\"#\" data-url-consulta=\"../" + LpgeConsultaMobileFactory.GetNombrePagina(LItemMenu.Tipo) + "/ActionParametros?consulta=default&tipoconsulta=todos\"");
 					LstrbHtml.Append(" data-anchor-retorno=\"" + "PREDIS" + LintIndice.ToString(System.Globalization.CultureInfo.CurrentCulture) + "\"");
 					LstrbHtml.Append(" >");
-          LstrbHtml.Append(System.Web.HttpUtility.HtmlEncode(ParamMenu.Descripcion));
+          LstrbHtml.Append(System.Web.HttpUtility.HtmlEncode(LItemMenu.Descripcion));
           LstrbHtml.Append("</a>");
           LstrbHtml.Append("</div>");
         }

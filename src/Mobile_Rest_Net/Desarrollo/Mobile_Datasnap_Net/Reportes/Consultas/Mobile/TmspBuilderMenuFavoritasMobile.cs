@@ -20,25 +20,25 @@ namespace PelvoMex.Mobile
       int LintIndice = 0;
 
       TmspFactoryPagesConsultaMobile LpgeConsultaMobileFactory = new TmspFactoryPagesConsultaMobile();
-      foreach (TpelvoMexItemFavoritas ParamMenu in LListaFavoritos)
+      foreach (TpelvoMexItemFavoritas LItemMenu in LListaFavoritos)
       {
         LstrbHtml.Append("<div class=\"ItemMenuCons\">");
         LstrbHtml.Append("<a name=\"FAV" + LintIndice.ToString(System.Globalization.CultureInfo.CurrentCulture) + "\"></a>");
-        LstrbHtml.Append("<a href=\"#\" data-url-consulta=\"../" + LpgeConsultaMobileFactory.GetNombrePagina(ParamMenu.Tipo) + "/ActionMostrarConsultaFavorita");
+        LstrbHtml.Append("<a href=\"#\" data-url-consulta=\"../" + LpgeConsultaMobileFactory.GetNombrePagina(LItemMenu.Tipo) + "/ActionMostrarConsultaFavorita");
           
-        if (ParamMenu.Tipo == "PelvoMex.TmspReporteNG") 
+        if (LItemMenu.Tipo == "PelvoMex.TmspReporteNG") 
         {
-          LstrbHtml.Append("?consulta=" + System.Web.HttpUtility.UrlEncode(ParamMenu.LlavePadre));
-					LstrbHtml.Append("&idfav=" + ParamMenu.GUID.ToString());
+          LstrbHtml.Append("?consulta=" + System.Web.HttpUtility.UrlEncode(LItemMenu.LlavePadre));
+					LstrbHtml.Append("&idfav=" + LItemMenu.GUID.ToString());
         }
         else
         {
-					LstrbHtml.Append("?consulta=" + ParamMenu.GUID.ToString() + "&tipoconsulta=todos");
+					LstrbHtml.Append("?consulta=" + LItemMenu.GUID.ToString() + "&tipoconsulta=todos");
         }
         LstrbHtml.Append("\"");
         LstrbHtml.Append(" data-anchor-retorno=\"" + "FAV" + LintIndice.ToString(System.Globalization.CultureInfo.CurrentCulture) + "\"");
         LstrbHtml.Append(" >");
-				LstrbHtml.Append(System.Web.HttpUtility.HtmlEncode(ParamMenu.Descripcion));
+				LstrbHtml.Append(System.Web.HttpUtility.HtmlEncode(LItemMenu.Descripcion));
         LstrbHtml.AppendLine("</a>");
         LstrbHtml.AppendLine("</div>");
         LintIndice++;
