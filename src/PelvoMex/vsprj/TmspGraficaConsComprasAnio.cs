@@ -11,7 +11,7 @@ using MspComun;
 namespace PelvoMex
 {
     //CLASE QUE CONFIGURA LAS PROPIEDADES DE LA GRAFICA DE LINEA PARA COMPRAS POR AÑO
-    public class TmspGraficaConsComprasAnio : object
+    public class TmspGraficaConsComprasAnio
     {
         //funciones
         //procedimientos

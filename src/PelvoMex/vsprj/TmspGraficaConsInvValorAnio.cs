@@ -11,7 +11,7 @@ using MspComun;
 namespace PelvoMex
 {
     //CLASE QUE CONFIGURA LAS PROPIEDADES DE LA GRAFICA DE LINEA PARA VALOR DE INVENTARIO POR AÑO
-    public class TmspGraficaConsInvValorAnio : object
+    public class TmspGraficaConsInvValorAnio
     {
         //funciones
         //procedimientos
