@@ -20,7 +20,7 @@ namespace PelvoMex
             decimal lMax = lVentaCantidadActual;
             if (lMax < lVentaCantidadAnterior)
                 lMax = lVentaCantidadAnterior;
-            AChart.ChartAreas["ChartArea1"].AxisY.Maximum = double.Parse((Math.Truncate(1.3M * lMax)).ToString(System.Globalization.CultureInfo.CurrentCulture));
+            AChart.ChartAreas["ChartArea1"].AxisY.Maximum = (double)Math.Truncate(1.3M * lMax);
             AChart.Series[0].Name = ADatos[1].ToString();
 
             if (AChart.Legends.IndexOf("Default") < 0) /* Configuracion del chart la primera vez */

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Drawing;
-using System.Globalization;
 using System.Web.UI.DataVisualization.Charting;
 using System.Web.UI.WebControls;
 using MspComun;
@@ -27,7 +26,7 @@ namespace PelvoMex
 
             if (LTotalActual <0 && LTotalAnterior<0) LMaximo = 0;
 
-            AChart.ChartAreas["ChartArea1"].AxisY.Maximum = double.Parse(Math.Truncate(1.3M * LMaximo).ToString(CultureInfo.CurrentCulture));
+            AChart.ChartAreas["ChartArea1"].AxisY.Maximum = (double)Math.Truncate(1.3M * LMaximo);
             AChart.Series[0].Name = ADatos[1].ToString();
 
             //Configuracion general para todos los puntos:
