@@ -238,21 +238,21 @@ namespace PelvoMex {
 			catch {
 				StopTimer();
 				FMutex.ReleaseMutex();
-				throw new TmspException("No fue posible ejecutar la herramienta de exportación.",0,("TmspReporteNG.GetReporte"));
+				throw new TmspException("No fue posible ejecutar la herramienta de exportación.",0,"TmspReporteNG.GetReporte");
 			}
 			if(loExit != 0) {
 				if (FOcurreTimeout) {
 					FOcurreTimeout = false;
 					FMutex.ReleaseMutex();
-					throw new TmspException(cMensajeTimeout,loExit,("TmspReporteNG.GetReporte"));
+					throw new TmspException(cMensajeTimeout,loExit,"TmspReporteNG.GetReporte");
 				}
 				if (loExit == 13) {
 					FMutex.ReleaseMutex();
-					throw new TmspException(cMensajeMultiplesVistasParamsPers,loExit,("TmspReporteNG.GetReporte"));
+					throw new TmspException(cMensajeMultiplesVistasParamsPers,loExit,"TmspReporteNG.GetReporte");
 				}
 				if (loExit == 14) {
 					FMutex.ReleaseMutex();
-					throw new TmspException(cMensajeDosTiposParametros,loExit,("TmspReporteNG.GetReporte"));
+					throw new TmspException(cMensajeDosTiposParametros,loExit,"TmspReporteNG.GetReporte");
 				}
 				FMutex.ReleaseMutex();
 				throw new Exception("Error al generar el reporte, CodError:" + loExit.ToString());
