@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
+using System.Web;
 using MspComun;
 using Xunit;
 using static PelvoMex.TmspReporteNGParam;
@@ -126,6 +129,30 @@ namespace PelvoMex.Tests
       Assert.Contains("width=\"" + LReporte.AnchoReporte + "\"", LReporte.BodyReporte);
       Assert.True(LReporte.AnchoReporte > 0);
       Assert.Equal(new[] { "BufferRepNG_OTRO.html", "BufferRepNG_SYSDBA.html" }, Directory.GetFiles(LTemporal).Select(Path.GetFileName).OrderBy(LNombre => LNombre));
+    }
+
+    [Fact]
+    public void OtroReporteDelUsuarioNoBorraElQueSeEstaLeyendo()
+    {
+      string LTemporal = Path.Combine(TmspSitioPrueba.IniciarPeticion(), "Temporal");
+      HttpContext LContexto = HttpContext.Current;
+      string LEnCurso = Path.Combine(LTemporal, "BufferRepNG_SYSDBA.html");
+      File.WriteAllText(LEnCurso, "reporte que otra petición generó y aún no lee");
+      // La otra petición tiene la biblioteca mientras genera y lee su reporte.
+      var LMutex = (Mutex)typeof(TmspReporteNG).GetField("FMutex", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+      TmspReporteNG LReporte = Reporte("Existencias");
+      Task LPeticion;
+      LMutex.WaitOne();
+      try {
+        LPeticion = Task.Run(() => { HttpContext.Current = LContexto; LReporte.GeneraReporte(LTemporal); });
+        Thread.Sleep(500);
+        Assert.True(File.Exists(LEnCurso));
+      }
+      finally {
+        LMutex.ReleaseMutex();
+      }
+      LPeticion.Wait();
+      Assert.Contains("Existencias del almacén", LReporte.BodyReporte);
     }
 
     [Fact]

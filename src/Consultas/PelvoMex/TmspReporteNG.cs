@@ -229,8 +229,14 @@ namespace PelvoMex {
 				loBufferModif.Append(loParam.ModifierToString());
 			}
 			//Eliminar temporales
-			BorrarArchivosTemporales(ACarpetaTrabajo);
 			FMutex.WaitOne();
+			try {
+				BorrarArchivosTemporales(ACarpetaTrabajo);
+			}
+			catch {
+				FMutex.ReleaseMutex();
+				throw;
+			}
 			FOcurreTimeout = false;
 			try {
 				loExit = this.ExeGenerarReporte(loRutaReporte, loBufferParams.ToString(), loBufferModif.ToString());
@@ -257,7 +263,6 @@ namespace PelvoMex {
 				FMutex.ReleaseMutex();
 				throw new Exception("Error al generar el reporte, CodError:" + loExit.ToString());
 			}
-			FMutex.ReleaseMutex();
 			loReader = new TmspReporteNGHtmlReader(loRutaReporte);
 		  try {
 			  loReader.LeerHtmlReporte();
@@ -269,6 +274,9 @@ namespace PelvoMex {
         else {
           throw;
         }
+      }
+      finally {
+        FMutex.ReleaseMutex();
       }
 			this.BodyReporte = loReader.BodyReporte;
 			this.StyleReporte = loReader.StyleReporte;
