@@ -101,8 +101,10 @@ namespace PelvoMex.Tests
       var LBlanco = Assert.Throws<TmspException>(() => Reporte("Blanco").GetParamsReporte());
       Assert.Equal(new object[] { 9, "No fue posible generar la consulta. Verifique en el Reporteador que la consulta esté correctamente diseñada." },
         new object[] { LBlanco.CodigoError, LBlanco.Message });
+      Assert.Equal(0, TmspLibReportes.GetRequiredBufferSize()); // la sesión de la biblioteca quedó cerrada
       var LMixto = Assert.Throws<TmspException>(() => Reporte("Mixto").GetParamsReporte());
       Assert.Equal(new object[] { 14, cMensajeDosTiposParametros }, new object[] { LMixto.CodigoError, LMixto.Message });
+      Assert.Equal(0, TmspLibReportes.GetRequiredBufferSize());
       Assert.Equal("El reporte 'Ventas' no existe.", Assert.Throws<TmspException>(() => Reporte("Ventas").GetParamsReporte()).Message);
     }
 

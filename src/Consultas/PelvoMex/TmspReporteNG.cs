@@ -310,12 +310,15 @@ namespace PelvoMex {
 			int loUltError = TmspLibReportes.GetLastError();
 			switch (loUltError) {
 				case 9:
+					Desconectar();
 					FMutex.ReleaseMutex();
 					throw new TmspException(cMensajeRepBlanco, loUltError, this.GetType().ToString());
 				case 13:
+					Desconectar();
 					FMutex.ReleaseMutex();
 					throw new TmspException(cMensajeMultiplesVistasParamsPers, loUltError, this.GetType().ToString());
 				case 14:
+					Desconectar();
 					FMutex.ReleaseMutex();
 					throw new TmspException(cMensajeDosTiposParametros, loUltError, this.GetType().ToString());
 				case 0: break;
