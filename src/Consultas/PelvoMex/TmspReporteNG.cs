@@ -600,11 +600,12 @@ namespace PelvoMex {
 			loStartInfo.FileName = Path.Combine(loRutaExpReportes, cNombreEjecutable);
 			loStartInfo.WorkingDirectory = Path.Combine(System.Web.HttpContext.Current.Request.PhysicalApplicationPath, "Temporal");
 			StartTimer();
-			FProcess = Process.Start(loStartInfo);
-			FProcess.WaitForExit();
-			if (FOcurreTimeout) return -1;
-			StopTimer();
-			return FProcess.ExitCode;
+			using (FProcess = Process.Start(loStartInfo)) {
+				FProcess.WaitForExit();
+				if (FOcurreTimeout) return -1;
+				StopTimer();
+				return FProcess.ExitCode;
+			}
 		}
 
 		/// <summary>
