@@ -134,7 +134,7 @@ namespace PelvoMex.Tests
     }
 
     [Fact]
-    public void OtroReporteDelUsuarioNoBorraElQueSeEstaLeyendo()
+    public async Task OtroReporteDelUsuarioNoBorraElQueSeEstaLeyendo()
     {
       string LTemporal = Path.Combine(TmspSitioPrueba.IniciarPeticion(), "Temporal");
       HttpContext LContexto = HttpContext.Current;
@@ -153,7 +153,7 @@ namespace PelvoMex.Tests
       finally {
         LMutex.ReleaseMutex();
       }
-      LPeticion.Wait();
+      await LPeticion;
       Assert.Contains("Existencias del almacén", LReporte.BodyReporte);
     }
 
